@@ -46,6 +46,7 @@ public class Adunion4Unity
         {           
             if (mAndroidAdClass == null) mAndroidAdClass = new AndroidJavaClass(AdndroidAdPackageName);
             if (mAndroidPayClass == null) mAndroidPayClass = new AndroidJavaClass(AndroidPayClassName);
+            if (mAndroidGameApiClass == null) mAndroidGameApiClass = new AndroidJavaClass(AdndroidGameApiPackageName);
             if (mActivity == null)
             {
                 using (var unityPlayer = new AndroidJavaClass(UnityPlayerName))
@@ -79,6 +80,8 @@ public class Adunion4Unity
 
     public void ShowBanner(string position)
     {
+        Debug.Log("+++ ShowBanner: " + position);
+        if (mAndroidAdClass != null) mAndroidAdClass.CallStatic("showBannerAd", mActivity, position);
     }
 
     public void CloseBanner()

@@ -23,6 +23,11 @@ namespace com.anoyacademic
             handleName = name;
         }
 
+        public static void showBannerAd(object activity, string position)
+        {
+            Show("banner at " + position);
+        }
+
         public static void closeBannerAd(object activity)
         {
             Show("no banner: closed");
