@@ -3,8 +3,8 @@ using UnityEngine;
 public class Adunion4Unity
 {
     private static Adunion4Unity mInstance;
-    private readonly string AdndroidAdPackageName = "com.anoyacademic.AcadeAnkle";
-    private readonly string AdndroidGameApiPackageName = "com.page.biz.GameApi";
+    private readonly string AndroidAdClassName = "com.anoyacademic.AcadeAnkle";
+    private readonly string AndroidGameApiClassName = "com.page.biz.GameApi";
     private AndroidJavaClass mAndroidAdClass;
     private AndroidJavaClass mAndroidPayClass;
     private AndroidJavaObject mActivity;
@@ -44,9 +44,9 @@ public class Adunion4Unity
     {
         if (!isDebug)
         {           
-            if (mAndroidAdClass == null) mAndroidAdClass = new AndroidJavaClass(AdndroidAdPackageName);
+            if (mAndroidAdClass == null) mAndroidAdClass = new AndroidJavaClass(AndroidAdClassName);
             if (mAndroidPayClass == null) mAndroidPayClass = new AndroidJavaClass(AndroidPayClassName);
-            if (mAndroidGameApiClass == null) mAndroidGameApiClass = new AndroidJavaClass(AdndroidGameApiPackageName);
+            if (mAndroidGameApiClass == null) mAndroidGameApiClass = new AndroidJavaClass(AndroidGameApiClassName);
             if (mActivity == null)
             {
                 using (var unityPlayer = new AndroidJavaClass(UnityPlayerName))
