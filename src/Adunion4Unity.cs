@@ -168,7 +168,7 @@ public class Adunion4Unity
     public long getFakeServerTime()
     {
         System.DateTime startTime = new System.DateTime(1970, 1, 1);
-        return (System.DateTime.Now - startTime).Ticks / 10000000;
+        return (System.DateTime.Now - startTime).Ticks / System.TimeSpan.TicksPerSecond;
     }
     public void Toast(string msg)
     {
